@@ -1,0 +1,24 @@
+using UnityEngine;
+using Chronos;
+
+public class BaseBehaviour : MonoBehaviour
+{
+
+    public BaseBehaviour()
+    {
+
+    }
+    /// <summary>
+    /// Looks up the Timeline component on every access.
+    /// </summary>
+    public Timeline time
+    {
+        get
+        {
+            return GetComponent<Timeline>();
+        }
+
+    }
+
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ControlIntroTap : MonoBehaviour
+{
+    void OnTapIntro()
+    {
+        gameObject.SetActive(false);
+    }
+}

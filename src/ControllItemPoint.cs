@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class ControllItemPoint : MonoBehaviour
+{
+
+    public string type;
+
+    public GameObject graphic;
+
+    public int score;
+
+    // Use this for initialization
+    void Start()
+    {
+        // A score of 0 counts as unset and falls back to 1 point.
+        if (score == 0)
+            score = 1;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+
+    void OnTriggerEnter(Collider other)
+    {
+        // This fires on every entry until the collected animation destroys the item, so several
+        // overlaps can add points more than once.
+        if (other.tag == "player" || other.tag == "rotate")
+        {
+			GameObject.Find("GameManagement").SendMessage ("OnSetItemPoint", type);
+			GameObject.Find("GameManagement").SendMessage ("OnAddScores", score);
+			graphic.SendMessage ("OnSetRowNumber", 1);
+        }
+    }
+
+    void OnDestroySelf()
+    {
+        Destroy(gameObject);
+    }
+}
