@@ -126,6 +126,9 @@ public class BossSpawnController : BaseBehaviour
     public void ResetBossDies()
     {
         bossDies = false;
+        // The boss destroys itself right after this call, but Destroy waits for the frame's end;
+        // letting go of it here keeps this frame's Update from handling its death a second time.
+        currentBoss = null;
     }
 
 }
