@@ -12,13 +12,13 @@ public abstract class GameTest
         Engine.Reset();
     }
 
-    /// <summary>Loads InGame2 with the saved mode and suit and plays its first frame.</summary>
+    /// <summary>Loads InGame2 with the saved mode and suit and plays its first half second.</summary>
     protected static InGame2Scene StartRun(int mode = 0, int suit = 0)
     {
         PlayerPrefs.SetInt("GameMode", mode);
         PlayerPrefs.SetInt("suit", suit);
         InGame2Scene scene = InGame2Scene.Build();
-        Engine.Frame();
+        Engine.Run(0.5f);
         return scene;
     }
 

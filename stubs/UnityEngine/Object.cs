@@ -12,8 +12,11 @@ namespace UnityEngine
 
     public class Object
     {
-        public string name;
+        string objectName;
         internal bool destroyed;
+
+        /// <summary>A component's name is its game object's.</summary>
+        public virtual string name { get { return objectName; } set { objectName = value; } }
 
         static bool Alive(Object o) { return !ReferenceEquals(o, null) && !o.destroyed; }
 
@@ -177,6 +180,7 @@ namespace UnityEngine
         internal bool loaded, awoken, enabledCalled, started;
 
         public Transform transform { get { return gameObject.transform; } }
+        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
         public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
