@@ -41,6 +41,8 @@ public static class Program
 
         bool revived = false;
         string last = "";
+        GameObject player = null;
+        bool bossHere = false;
         for (int frame = 1; frame * Frame <= seconds + 1e-4f; frame++)
         {
             float t = frame * Frame;
@@ -52,6 +54,12 @@ public static class Program
                 revived = true;
                 Console.WriteLine(At(t) + "game over panel shown; the player watches the revive video");
                 scene.ads.ShowReviveVideoAds();
+            }
+            if (scene.player != player && (player = scene.player)) Console.WriteLine(At(t) + "the suit " + player.name + " is spawned");
+            if (GameObject.FindGameObjectWithTag("Boss") != null != bossHere)
+            {
+                bossHere = !bossHere;
+                Console.WriteLine(At(t) + (bossHere ? "a boss comes in" : "the boss is gone; lives " + scene.life.text));
             }
             string state = Status(scene);
             if (frame % 50 == 0 || (state != last && state.Contains("GAME OVER"))) Console.WriteLine(At(t) + state);

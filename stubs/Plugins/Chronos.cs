@@ -40,13 +40,6 @@ namespace Chronos
                 if (clock.key == key) return clock;
             throw new System.ArgumentException("Unknown global clock '" + key + "'.");
         }
-
-        public bool HasClock(string key)
-        {
-            foreach (GlobalClock clock in GetComponents<GlobalClock>())
-                if (clock.key == key) return true;
-            return false;
-        }
     }
 
     /// <summary>

@@ -10,11 +10,9 @@ namespace UnityEngine.Audio
     public class AudioMixerSnapshot : Object
     {
         public AudioMixer audioMixer;
-        public float lastTransitionTime;
 
         public void TransitionTo(float timeToReach)
         {
-            lastTransitionTime = timeToReach;
             if (audioMixer != null) audioMixer.current = this;
         }
     }

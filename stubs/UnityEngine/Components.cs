@@ -30,11 +30,10 @@ namespace UnityEngine
         }
     }
 
-    public class Collider : Component { public bool isTrigger; }
+    public class Collider : Component { }
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger;
         public Vector2 offset;
         public Vector2 center { get { return (Vector2)transform.position + offset; } }
         internal virtual bool Touches(Vector2 point, float radius) { return Vector2.Distance(center, point) <= radius; }

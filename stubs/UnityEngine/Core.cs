@@ -18,7 +18,6 @@ namespace UnityEngine
         public static bool GetButtonDown(string buttonName) { return Engine.down.Contains(buttonName); }
         public static bool GetKeyDown(string name) { return Engine.down.Contains(name); }
         public static bool GetKeyUp(string name) { return Engine.up.Contains(name); }
-        public static bool GetKey(string name) { return Engine.held.Contains(name); }
     }
 
     public static class Application
@@ -41,11 +40,8 @@ namespace UnityEngine
         static readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
         public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
-        public static float GetFloat(string key, float defaultValue = 0f) { return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue; }
         public static string GetString(string key, string defaultValue = "") { return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
-        public static void SetString(string key, string value) { values[key] = value; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); }
         public static void Save() { }
@@ -62,7 +58,6 @@ namespace UnityEngine
         {
             Engine.log.Add(line);
             if (error) Engine.errors.Add(line);
-            if (Engine.echo) Console.WriteLine("  [log] " + line);
         }
     }
 

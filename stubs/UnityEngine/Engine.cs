@@ -24,7 +24,7 @@ namespace UnityEngine
         internal static readonly List<Pending> invokes = new List<Pending>();
         static readonly List<Pending> destroys = new List<Pending>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
+        internal static readonly HashSet<string> down = new HashSet<string>(), up = new HashSet<string>();
         static readonly HashSet<string> pressed = new HashSet<string>(), released = new HashSet<string>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static int nextOrder;
@@ -33,8 +33,6 @@ namespace UnityEngine
 
         /// <summary>Everything Debug logged, errors and exceptions included, and those alone.</summary>
         public static readonly List<string> log = new List<string>(), errors = new List<string>();
-        /// <summary>When set, logged lines are also written to the console.</summary>
-        public static bool echo;
         public static int frameCount { get; private set; }
         public static int vibrations { get; internal set; }
         public static int quits { get; internal set; }
@@ -78,8 +76,8 @@ namespace UnityEngine
                 Time.deltaTime = deltaTime;
                 Time.time += deltaTime;
                 down.Clear(); up.Clear();
-                down.UnionWith(pressed); held.UnionWith(pressed); pressed.Clear();
-                up.UnionWith(released); held.ExceptWith(released); released.Clear();
+                down.UnionWith(pressed); pressed.Clear();
+                up.UnionWith(released); released.Clear();
 
                 Call("FixedUpdate");
                 Call("Update");
@@ -111,7 +109,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToList()) if (go.transform.parent == null) DestroyNow(go);
             objects.Clear(); invokes.Clear(); destroys.Clear(); coroutines.Clear();
-            held.Clear(); down.Clear(); up.Clear(); pressed.Clear(); released.Clear();
+            down.Clear(); up.Clear(); pressed.Clear(); released.Clear();
             log.Clear(); errors.Clear();
             Time.time = 0; Time.deltaTime = 0; frameCount = 0; vibrations = 0; quits = 0;
             levelToLoad = null; Application.loadedLevelName = "";
@@ -264,7 +262,7 @@ namespace UnityEngine
         {
             for (Type t = from.GetType(); t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsNotSerialized && Serialized(f.FieldType))
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && Serialized(f.FieldType))
                         f.SetValue(to, CopyValue(f.GetValue(from), map));
         }
 
@@ -272,7 +270,7 @@ namespace UnityEngine
         {
             if (t.IsArray) return Serialized(t.GetElementType());
             if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) return Serialized(t.GetGenericArguments()[0]);
-            return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || (t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t));
+            return t.IsValueType || t == typeof(string) || typeof(Object).IsAssignableFrom(t) || (t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t));
         }
 
         static object CopyValue(object value, Dictionary<object, object> map)
