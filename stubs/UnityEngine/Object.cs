@@ -152,7 +152,7 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.SceneObjects())
-                if (go.activeInHierarchy && (go.name == name || Engine.PathOf(go).EndsWith("/" + name.TrimStart('/')))) return go;
+                if (go.activeInHierarchy && Engine.PathOf(go).EndsWith("/" + name.TrimStart('/'))) return go;
             return null;
         }
 
