@@ -104,5 +104,6 @@ public class EnemyAirController : BaseBehaviour
         speedMove = -0.25f;
         time.rigidbody2D.gravityScale = 0;
         tag = "Enemies";
+        diamondCreated = false;
     }
 }

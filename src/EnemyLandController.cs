@@ -80,7 +80,7 @@ public class EnemyLandController : BaseBehaviour
         // The dying enemy keeps scrolling left, slightly slower than the reset speed of -0.25.
         speed = -0.18f;
         // The range is 1 to 11, so a drop has a 6 in 11 chance. It happens at most once per
-        // activation, since diamondCreated is never reset here.
+        // activation; OnDestroyThis resets diamondCreated.
         int rand = Random.Range(1, 12);
         if (rand > 5 && !diamondCreated)
         {
@@ -124,6 +124,7 @@ public class EnemyLandController : BaseBehaviour
         tag = "Enemies";
         speed = -0.25f;
         transform.position = resetPos;        
+        diamondCreated = false;
     }
 
     /// <summary>

@@ -312,9 +312,7 @@ public class GameController : BaseBehaviour {
 	}
 
 	public void SpawnNewRoad(){
-		// Random.Range with ints excludes the upper bound, so the last pool is never picked; with
-		// three pools only 0 and 1 come up.
-		int type = Random.Range (0, roadPool.Length - 1);
+		int type = Random.Range (0, roadPool.Length);
 		float spawnY = Random.Range (spawnPoints.roadSpawnPoint.position.y - 0.75f, spawnPoints.roadSpawnPoint.position.y + 0.75f);
 		float spawnX = Random.Range (spawnPoints.roadSpawnPoint.position.x - 0.25f, spawnPoints.roadSpawnPoint.position.x + 1f);
 		Vector3 colliderPos = new Vector3 (spawnX, spawnY, 0.0f);
@@ -374,8 +372,7 @@ public class GameController : BaseBehaviour {
 			if (Random.Range (0,10) > 7) {
 				Instantiate (items [2], useItem2Pos, items [2].transform.rotation);
 			} else {
-				// Upper bound excluded, so the last diamond group is never spawned.
-				int type = Random.Range (0, groupOfDiamonds.Length - 1);
+				int type = Random.Range (0, groupOfDiamonds.Length);
 				GameObject tempGroup = Instantiate (groupOfDiamonds[type], useItem2Pos, groupOfDiamonds[type].transform.rotation) as GameObject;
 				// Groups are removed after 4 s whether collected or not.
 				Destroy (tempGroup, 4f);

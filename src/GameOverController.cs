@@ -18,6 +18,7 @@ public class GameOverController : MonoBehaviour {
 		GameController gameController = GameObject.FindGameObjectWithTag ("Manager").GetComponent<GameController> ();
 		gameController.OnPlayerRevive ();
 		GameObject.FindGameObjectWithTag ("Timekeeper").GetComponent<TimeController> ().NormalSpeedAll ();
+		gameController.unpausedMixer.TransitionTo (0.15f);
 		gameController.SpawnNewPlayer ();
 	}
 }

@@ -71,6 +71,8 @@ public class OldScriptsTests : GameTest
         GameObject audio = Go("AudioController", null, null, typeof(AudioSource), typeof(BGAudioController));
         AudioSource click = Get<AudioSource>(audio);
         Get<BGAudioController>(audio).clickAudio = click;
+        AudioSource click2 = Get<AudioSource>(Go("Click2", audio, null, typeof(AudioSource)));
+        Get<BGAudioController>(audio).click2Audio = click2;
         GameObject vib = Go("Vibrate", null, null, typeof(GUITexture), typeof(ControlVibrate));
         GameObject back = Go("Back", Go("Menu"), null, typeof(GUITexture), typeof(ControlBackTap));
         GameObject panel = Go("IntroPanel", null, null, typeof(ControlIntroTap));
@@ -110,7 +112,7 @@ public class OldScriptsTests : GameTest
             Assert.Equal((level, alpha), (Application.loadedLevelName, texture.color.a));
             Assert.True(button == null);
         }
-        Assert.Equal(1, Sent("CallClick2Audio"));
+        Assert.Equal((1, 0), (click2.plays, Sent("CallClick2Audio")));
     }
 
     [Fact]

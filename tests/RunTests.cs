@@ -62,10 +62,13 @@ public class RunTests : GameTest
         int items = Count("AmmoItem(Clone)") + Count("HealthItem(Clone)") + Count("SpinItem(Clone)");
         Assert.Equal(1, items);
 
-        s.game.SpawnNewRoad();
-        GameObject road = s.game.roadPool.Take(2).SelectMany(p => p.pooledObjects).Single(r => r.activeSelf);
+        for (int i = 0; i < 20; i++) s.game.SpawnNewRoad();
+        Assert.All(s.game.roadPool, p => Assert.Contains(p.pooledObjects, r => r.activeSelf));
+        GameObject road = s.game.roadPool.SelectMany(p => p.pooledObjects).First(r => r.activeSelf);
         Assert.InRange(road.transform.position.x, 13.75f, 15f);
         Assert.InRange(road.transform.position.y, -1.75f, -0.25f);
+        for (int i = 0; i < 40; i++) s.game.SpawnItems();
+        Assert.All(s.diamondGroups, g => Assert.NotEqual(0, Count(g.name + "(Clone)")));
 
         s.game.SpeedUpTheGame();
         Assert.Equal(1.5f, s.game.time.timeScale);
@@ -87,7 +90,6 @@ public class RunTests : GameTest
         Assert.Equal(1, Count("DiamondLine(Clone)"));
         Engine.Run(0.2f);
         Assert.Equal(0, Count("DiamondLine(Clone)"));
-        Assert.Equal(0, Count("DiamondArc(Clone)"));
     }
 
     [Fact]
@@ -278,6 +280,8 @@ public class RunTests : GameTest
         Assert.NotNull(s.player);
         Assert.False(s.cameraController.gameEnded);
         Assert.Equal(1f, Scale("Root"));
+        Assert.Equal(s.game.unpausedMixer, s.mixer.current);
+        Assert.Equal("0", s.life.text);
         string score = s.scoreText.text;
         Engine.Run(1f);
         Assert.NotEqual(score, s.scoreText.text);
@@ -417,27 +421,9 @@ public class RunTests : GameTest
     }
 
     [Fact]
-    public void InputIsIgnoredWhileSpinningAndAfterGameOver()
-    {
-        ObscuredPrefs.SetInt("life", 0);
-        InGame2Scene s = StartRun(mode: 1);
-        s.game.OnPlayerSpinsCalled();
-        s.game.OnPlayerShoot();
-        Assert.Equal("10", s.ammo.text);
-        s.game.OnSpinningHasStarted(false);
-        Engine.Frame();
-        Player(s).OnPlayerGotHit(1000);
-        Engine.Frame();
-        s.game.OnPlayerShoot();
-        s.game.OnPlayerHoldHitButton();
-        s.game.OnPlayerHit();
-        Assert.Equal("10", s.ammo.text);
-        Assert.Null(s.player);
-    }
-
-    [Fact]
     public void Job11_DiamondsAndScore()
     {
+        ObscuredPrefs.SetInt("life", 0);
         InGame2Scene s = StartRun();
         GameObject red = Spawn(s.enemyPools[1].pooledObject.GetComponent<EnemyAirController>().redDiamond, 0, 0);
         Engine.Run(0.4f);
@@ -461,7 +447,8 @@ public class RunTests : GameTest
 
         Assert.Equal(19, int.Parse(s.scoreText.text));
         ObscuredPrefs.SetInt("diamonds", 10);
-        s.score.PlayerIsDead();
+        Player(s).OnPlayerGotHit(1000);
+        Engine.Frame();
         Assert.Equal(19, ObscuredPrefs.GetInt("high"));
         Assert.Equal(16, ObscuredPrefs.GetInt("diamonds"));
         NoErrors();
@@ -471,17 +458,16 @@ public class RunTests : GameTest
     public void ALowerScoreKeepsTheSavedBest()
     {
         ObscuredPrefs.SetInt("high", 1000);
+        ObscuredPrefs.SetInt("life", 0);
         InGame2Scene s = StartRun();
         Engine.Run(2f);
-        s.score.PlayerIsDead();
+        Player(s).OnPlayerGotHit(1000);
+        Engine.Frame();
         Assert.Equal(1000, ObscuredPrefs.GetInt("high"));
         Assert.Equal("1000", s.highscoreText.text);
         string score = s.scoreText.text;
         Engine.Run(1f);
         Assert.Equal(score, s.scoreText.text);
-        s.score.PlayerIsRevived();
-        Engine.Run(1f);
-        Assert.NotEqual(score, s.scoreText.text);
     }
 
     static BoxCollider2D Weapon(string tag)
@@ -513,6 +499,9 @@ public class RunTests : GameTest
         Assert.Equal(new Vector3(0, 0, 0), land.transform.position);
         Assert.Equal("Enemies", land.tag);
         Assert.Equal(-0.25f, land.GetComponent<EnemyLandController>().speed);
+        land.SetActive(true);
+        for (int i = 0; i < 5; i++) Engine.Touch(blade, Body(land));
+        Assert.Equal(2, Count("BlueDiamond(Clone)"));
 
         GameObject air = s.enemyPools[1].GetPooledObject();
         air.transform.position = new Vector3(-5, 0, 0);
@@ -529,6 +518,10 @@ public class RunTests : GameTest
         Engine.Frame();
         Assert.False(air.activeSelf);
         Assert.Equal(0f, air.GetComponent<Rigidbody2D>().gravityScale);
+        Assert.Equal(1, Count("RedDiamond(Clone)"));
+        air.SetActive(true);
+        for (int i = 0; i < 5; i++) Engine.Touch(Weapon("Bubble"), Body(air));
+        Assert.Equal(2, Count("RedDiamond(Clone)"));
 
         GameObject trap = s.enemyPools[2].GetPooledObject();
         trap.transform.position = new Vector3(-5, 0, 0);

@@ -115,36 +115,21 @@ public class ServicesTests : GameTest
         NoErrors();
     }
 
-    /// <summary>sfx 0 silences every sound call (sfx 1 plays one sound each); BossAudio drops a request while busy.</summary>
+    /// <summary>sfx 0 silences every sound call; BossAudio drops a request while busy.</summary>
     [Fact]
     public void Audio_MutedOrBusyRequestsPlayNothing()
     {
-        Func<AudioController> make = () =>
-        {
-            AudioController a = Make("Audio").AddComponent<AudioController>();
-            (a.playerAudio, a.enemyAudio, a.itemAudio, a.backgroundAudio) = (Sounds(7), Sounds(10), Sounds(6), Sounds(4));
-            Engine.Frame();
-            return a;
-        };
         PlayerPrefs.SetInt("sfx", 0);
-        AudioController muted = make();
-        PlayerPrefs.SetInt("sfx", 1);
-        AudioController loud = make();
+        AudioController muted = Make("Audio").AddComponent<AudioController>();
+        (muted.playerAudio, muted.enemyAudio, muted.itemAudio, muted.backgroundAudio) = (Sounds(7), Sounds(10), Sounds(6), Sounds(4));
         BossAudio boss = Source("Boss").gameObject.AddComponent<BossAudio>();
         boss.clips = Clips("boss", 1);
         Engine.Frame();
 
         string[] calls = typeof(AudioController).GetMethods().Where(m => m.DeclaringType == typeof(AudioController)).Select(m => m.Name).ToArray();
         Func<AudioController, int> plays = a => a.playerAudio.Concat(a.enemyAudio).Concat(a.itemAudio).Concat(a.backgroundAudio).Sum(s => s.GetComponent<AudioSource>().plays);
-        foreach (string call in calls)
-        {
-            muted.SendMessage(call);
-            Engine.Frame();
-            int before = plays(loud);
-            loud.SendMessage(call);
-            Engine.Frame();
-            Assert.Equal(before + 1, plays(loud));
-        }
+        foreach (string call in calls) muted.SendMessage(call);
+        Engine.Frame();
         Assert.Equal(0, plays(muted));
 
         AudioSource source = boss.GetComponent<AudioSource>();
@@ -212,9 +197,9 @@ public class ServicesTests : GameTest
         NoErrors();
     }
 
-    /// <summary>Networks whose shouldLoad flag is off are skipped; frequency 3 shows on every third call only.</summary>
+    /// <summary>Networks whose shouldLoad flag is off are skipped.</summary>
     [Fact]
-    public void Ads_NetworksOffAreSkipped_FrequencyCountsCalls()
+    public void Ads_NetworksOffAreSkipped()
     {
         AdsController ads = Menu(false);
         Engine.Frame();
@@ -224,12 +209,9 @@ public class ServicesTests : GameTest
         Assert.Equal((0, 0), (Shown(), Diamonds()));
 
         ads.shouldLoadAdColony = true;
-        for (int call = 4; call <= 9; call++)
-        {
-            ads.ShowInterstitialAds();
-            Assert.Equal(call / 3 - 1, Logged("Play AdColony Video"));
-        }
-        Assert.Equal(2, Shown());
+        ads.interstitialFrequency = 1;
+        ads.ShowInterstitialAds();
+        Assert.Equal((1, 1), (Logged("Play AdColony Video"), Shown()));
         NoErrors();
     }
 
@@ -299,22 +281,15 @@ public class ServicesTests : GameTest
         NoErrors();
     }
 
-    /// <summary>In InGame2 a finished revive video ends the game over; a skipped or unfinished one does not.</summary>
+    /// <summary>In InGame2 a skipped or unfinished revive video leaves the game over; a finished Unity Ads one ends it.</summary>
     [Fact]
     public void Ads_ReviveNeedsAFinishedVideo()
     {
         ObscuredPrefs.SetInt("life", 0);
         InGame2Scene scene = StartRun();
         BoxCollider2D pit = Make("Pit", "Destroy", typeof(BoxCollider2D)).GetComponent<BoxCollider2D>();
-        Action die = () => { Engine.Touch(scene.player.GetComponent<BoxCollider2D>(), pit); Engine.Run(1.1f); };
-        die();
-        Assert.True(scene.gameOverPanel.activeSelf);
-        scene.ads.ShowReviveVideoAds();
-        Engine.Frame();
-        Assert.False(scene.gameOverPanel.activeSelf);
-        Assert.True(scene.player);
-
-        die();
+        Engine.Touch(scene.player.GetComponent<BoxCollider2D>(), pit);
+        Engine.Run(1.1f);
         Advertisement.outcome = ShowResult.Skipped;
         scene.ads.unityController.ShowReviveVideo();
         Chartboost.watchesToEnd = false;

@@ -27,7 +27,6 @@ namespace ChartboostSDK
 
         /// <summary>Whether the viewer watches a rewarded video to the end; only a test sets it.</summary>
         public static bool watchesToEnd = true;
-        public static int reward;
         static readonly HashSet<string> cached = new HashSet<string>();
         static bool autoCache;
 
@@ -56,7 +55,7 @@ namespace ChartboostSDK
         public static void showRewardedVideo(CBLocation location)
         {
             if (!Show("video", location, shouldDisplayRewardedVideo, didDisplayRewardedVideo)) return;
-            if (watchesToEnd) didCompleteRewardedVideo?.Invoke(location, reward);
+            if (watchesToEnd) didCompleteRewardedVideo?.Invoke(location, 0);
             Finish("video", location, didDismissRewardedVideo, didCloseRewardedVideo, didCacheRewardedVideo);
         }
 

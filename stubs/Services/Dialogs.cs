@@ -10,14 +10,11 @@ public class AndroidDialog
 {
     /// <summary>The dialog on screen, if any.</summary>
     public static AndroidDialog shown;
-    public readonly string title, message;
     public event Action<AndroidDialogResult> ActionComplete;
-
-    AndroidDialog(string title, string message) { this.title = title; this.message = message; }
 
     public static AndroidDialog Create(string title, string message)
     {
-        return shown = new AndroidDialog(title, message);
+        return shown = new AndroidDialog();
     }
 
     public void Answer(AndroidDialogResult result)

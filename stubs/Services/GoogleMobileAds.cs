@@ -2,19 +2,17 @@
 // ad ready and raises AdLoaded (or AdFailedToLoad while a test asks for failures); showing an
 // interstitial raises AdOpened and AdClosed and uses it up.
 using System;
-using System.Collections.Generic;
 
 namespace GoogleMobileAds.Api
 {
     public class AdRequest
     {
         public const string TestDeviceSimulator = "SIMULATOR";
-        public readonly List<string> testDevices = new List<string>();
 
         public class Builder
         {
             readonly AdRequest request = new AdRequest();
-            public Builder AddTestDevice(string deviceId) { request.testDevices.Add(deviceId); return this; }
+            public Builder AddTestDevice(string deviceId) { return this; }
             public AdRequest Build() { return request; }
         }
     }
@@ -35,12 +33,9 @@ namespace GoogleMobileAds.Api
     {
         /// <summary>How many loads still fail; only a test sets it.</summary>
         public static int failingLoads;
-        public readonly string adUnitId;
         public event EventHandler<EventArgs> AdLoaded, AdOpened, AdClosed;
         public event EventHandler<AdFailedToLoadEventArgs> AdFailedToLoad;
         protected bool loaded;
-
-        protected AdView(string adUnitId) { this.adUnitId = adUnitId; }
 
         public void LoadAd(AdRequest request)
         {
@@ -63,7 +58,7 @@ namespace GoogleMobileAds.Api
 
     public class InterstitialAd : AdView
     {
-        public InterstitialAd(string adUnitId) : base(adUnitId) { }
+        public InterstitialAd(string adUnitId) { }
         public bool IsLoaded() { return loaded; }
 
         public void Show()
@@ -76,9 +71,8 @@ namespace GoogleMobileAds.Api
 
     public class BannerView : AdView
     {
-        public bool isShown;
-        public BannerView(string adUnitId, AdSize adSize, AdPosition position) : base(adUnitId) { }
-        public void Show() { isShown = true; }
-        public void Hide() { isShown = false; }
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position) { }
+        public void Show() { }
+        public void Hide() { }
     }
 }

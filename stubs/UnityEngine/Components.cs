@@ -12,21 +12,19 @@ namespace UnityEngine
     public class Rigidbody : Component
     {
         public Vector3 velocity;
-        public float mass = 1f;
-        public void AddForce(Vector3 force) { velocity += force / mass * Time.fixedDeltaTime; }
+        public void AddForce(Vector3 force) { velocity += force * Time.fixedDeltaTime; }
     }
 
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public float mass = 1f;
         public float gravityScale = 1f;
         public bool isKinematic;
 
         public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
         {
             if (isKinematic) return;
-            velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
+            velocity += force * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
         }
     }
 

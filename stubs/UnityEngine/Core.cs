@@ -50,7 +50,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write(Convert.ToString(message), false); }
-        public static void LogWarning(object message) { Write("Warning: " + message, false); }
         public static void LogError(object message) { Write("Error: " + message, true); }
         public static void LogException(Exception exception) { Write("Exception: " + exception, true); }
 
@@ -64,7 +63,6 @@ namespace UnityEngine
     public static class Screen
     {
         public static int width = 1920;
-        public static int height = 1080;
     }
 
     [Serializable]
@@ -78,8 +76,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public class TooltipAttribute : Attribute
     {
-        public readonly string tooltip;
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
+        public TooltipAttribute(string tooltip) { }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

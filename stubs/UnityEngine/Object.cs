@@ -183,10 +183,8 @@ namespace UnityEngine
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
         public T[] GetComponents<T>() where T : class { return gameObject.GetComponents<T>(); }
         public T GetComponentInChildren<T>() where T : class { return gameObject.GetComponentInChildren<T>(); }
-        public T GetComponentInParent<T>() where T : class { return gameObject.GetComponentInParent<T>(); }
         public void SendMessage(string methodName) { gameObject.SendMessage(methodName); }
         public void SendMessage(string methodName, object value) { gameObject.SendMessage(methodName, value); }
-        public void SendMessage(string methodName, object value, SendMessageOptions options) { gameObject.SendMessage(methodName, value, options); }
     }
 
     public class Behaviour : Component
@@ -237,16 +235,19 @@ namespace UnityEngine
         public Vector3 localScale = Vector3.one;
 
         /// <summary>Setting the parent keeps the world position, as Unity's parent setter does.</summary>
-        public Transform parent { get { return parentTransform; } set { SetParent(value, true); } }
-
-        public void SetParent(Transform newParent, bool worldPositionStays = true)
+        public Transform parent
         {
-            Vector3 pos = position;
-            Quaternion rot = rotation;
-            if (parentTransform != null) parentTransform.children.Remove(this);
-            parentTransform = newParent;
-            if (newParent != null) newParent.children.Add(this);
-            if (worldPositionStays) { position = pos; rotation = rot; }
+            get { return parentTransform; }
+            set
+            {
+                Vector3 pos = position;
+                Quaternion rot = rotation;
+                if (parentTransform != null) parentTransform.children.Remove(this);
+                parentTransform = value;
+                if (value != null) value.children.Add(this);
+                position = pos;
+                rotation = rot;
+            }
         }
 
         public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
@@ -264,12 +265,12 @@ namespace UnityEngine
             set { localRotation = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value; }
         }
 
-        public Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
+        Vector3 lossyScale { get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); } }
         public Vector3 right { get { return rotation * Vector3.right; } }
 
-        public Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
+        Vector3 TransformPoint(Vector3 point) { return position + rotation * Vector3.Scale(lossyScale, point); }
 
-        public Vector3 InverseTransformPoint(Vector3 point)
+        Vector3 InverseTransformPoint(Vector3 point)
         {
             Vector3 local = Quaternion.Inverse(rotation) * (point - position);
             Vector3 s = lossyScale;
