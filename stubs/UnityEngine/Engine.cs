@@ -304,24 +304,24 @@ namespace UnityEngine
             if (!obj) return;
             if (obj is Component c && !(c is Transform))
             {
-                if (c is MonoBehaviour mb && mb.enabledCalled) { mb.enabledCalled = false; Message(mb, "OnDisable"); }
-                if (c is MonoBehaviour awake && awake.awoken) Message(awake, "OnDestroy");
-                c.destroyed = true;
+                Retire(c);
                 c.gameObject.components.Remove(c);
                 return;
             }
             GameObject go = obj as GameObject ?? ((Component)obj).gameObject;
             foreach (Transform child in go.transform.children.ToList()) DestroyNow(child.gameObject);
-            foreach (Component comp in go.components.ToList())
-            {
-                if (comp is MonoBehaviour mb && mb.enabledCalled) { mb.enabledCalled = false; Message(mb, "OnDisable"); }
-                if (comp is MonoBehaviour awake && awake.awoken) Message(awake, "OnDestroy");
-                comp.destroyed = true;
-            }
+            foreach (Component comp in go.components.ToList()) Retire(comp);
             go.destroyed = true;
             if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
             objects.Remove(go);
             coroutines.RemoveAll(co => co.owner.gameObject == go);
+        }
+
+        static void Retire(Component c)
+        {
+            if (c is MonoBehaviour mb && mb.enabledCalled) { mb.enabledCalled = false; Message(mb, "OnDisable"); }
+            if (c is MonoBehaviour awake && awake.awoken) Message(awake, "OnDestroy");
+            c.destroyed = true;
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
