@@ -23,11 +23,11 @@ public class AnimationExplosion : MonoBehaviour
         currentTime = Time.time - lastTime;
         SetSpriteAnimation(colCount, rowCount, rowNumber, colNumber, totalCells, fps);
 
-        // Row 0 destroys the root once it reaches the column past 0.75, which with 4 columns is
-        // the fifth cell.
+        // Row 0 destroys the root once it reaches the column at 0.75, which with 4 columns is
+        // the last cell.
         if (rowNumber == 0)
         {
-            if (offset.x > 3/4f)
+            if (offset.x >= 3/4f)
                 transform.root.SendMessage("OnDestroySelf");
         }
     }

@@ -37,7 +37,7 @@ public class AnimationTexture : MonoBehaviour
     {
         hasController = true;
 
-        if (PlayerPrefs.GetString("GameMode") == "Advanced")
+        if (PlayerPrefs.GetInt("GameMode", 0) == 1)
         {
             isAdvancedMode = true;
         }

@@ -300,6 +300,8 @@ public class ArachnoController : BaseBehaviour
     }
     public void OnPlayerGotHit(float damage)
     {
+        // A player whose health is spent is already being replaced, so later hits do nothing.
+        if ((float)playerHP == 0f) return;
         gameController.OnPlayerHurt();
         playerHP = (ObscuredFloat)((float)playerHP - damage);
         // Health is clamped at 0, so the exact zero test below catches any overkill.

@@ -80,7 +80,7 @@ public class BossSpawnController : BaseBehaviour
                     bossCont.OnBossHasDied(pos);
                     AddPlayerLife();
                 }
-                else
+                else if (!bossDies)
                 {
                     bossLife.SetActive(true);
                 }

@@ -40,7 +40,8 @@ public class CameraControllerGame : MonoBehaviour {
 		// Searches by tag each step while no player is held, and stops searching once the game has
 		// ended.
 		if (!player && !gameEnded) {
-			player = GameObject.FindGameObjectWithTag ("Arachno").transform;
+			GameObject arachno = GameObject.FindGameObjectWithTag ("Arachno");
+			if (arachno) player = arachno.transform;
 		}
 
 

@@ -21,6 +21,7 @@ public class ControlEnemy : MonoBehaviour {
 	private bool isPaused;
 	private bool speedHasChanged;
 	private bool onWall;
+	private bool isDying;
 	/// <summary>
 	/// Direction sign, either 1 or -1, flipped by OnCallChangeIc.
 	/// </summary>
@@ -115,10 +116,12 @@ public class ControlEnemy : MonoBehaviour {
 	
 	/// <summary>
 	/// Moves in front at z -1.5 and plays the death animation. Scoring and removal follow 0.5 s
-	/// later by name-based Invoke.
+	/// later by name-based Invoke, once however many hits arrive.
 	/// </summary>
 	public void OnCreepDie() {
 		
+		if (isDying) return;
+		isDying = true;
 		OnMoveZ ();
 		GameObject.Find ("GameManagement").SendMessage ("INeedAudioCreepDie" , typeEnemy);
 		anim.SetTrigger ("die");

@@ -15,9 +15,9 @@ public class ControlMeleAttack : MonoBehaviour
 		{
 				OnFindPlayer ();
 		
-				// Any GameMode value other than "Advanced", including a missing key, selects the
-				// non-advanced attack path.
-				if (PlayerPrefs.GetString ("GameMode") == "Advanced") {
+				// GameMode 1, the mode with the separate venom button, is Advanced; any other value,
+				// including a missing key, selects the non-advanced attack path.
+				if (PlayerPrefs.GetInt ("GameMode", 0) == 1) {
 						isAdvancedMode = true;
 				} else {
 						isAdvancedMode = false;

@@ -43,7 +43,7 @@ public class ControlPlayer : MonoBehaviour {
 	public void OnFirePowerSword(){
 		if(hasController&&powerSword){
 			GameObject clone;
-			clone=Instantiate(powerSword,gunner[1].transform.position,powerDark.transform.rotation)as GameObject;
+			clone=Instantiate(powerSword,gunner[1].transform.position,powerSword.transform.rotation)as GameObject;
 			// Sword shot from the middle gunner flies 150 faster than a dark shot, e.g. speedDark
 			// 300 gives force 450.
 			clone.GetComponent<Rigidbody>().AddForce(gunner[1].transform.right*(speedDark+150f));

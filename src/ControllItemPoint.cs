@@ -9,6 +9,8 @@ public class ControllItemPoint : MonoBehaviour
 
     public int score;
 
+    private bool collected;
+
     // Use this for initialization
     void Start()
     {
@@ -25,10 +27,11 @@ public class ControllItemPoint : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        // This fires on every entry until the collected animation destroys the item, so several
-        // overlaps can add points more than once.
-        if (other.tag == "player" || other.tag == "rotate")
+        // Only the first entry collects; later overlaps before the collected animation destroys the
+        // item add nothing.
+        if (!collected && (other.tag == "player" || other.tag == "rotate"))
         {
+            collected = true;
 			GameObject.Find("GameManagement").SendMessage ("OnSetItemPoint", type);
 			GameObject.Find("GameManagement").SendMessage ("OnAddScores", score);
 			graphic.SendMessage ("OnSetRowNumber", 1);

@@ -59,6 +59,7 @@ public class GooglePlayController : MonoBehaviour {
 	
 	void OnPlayerDisconnected() {
 		Debug.Log ("Player is disconnected");
+		playerIsConnected = false;
 	}
 	
 	/// <summary>

@@ -17,16 +17,25 @@ public class IOSCenterController : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The IsInitialized guard keeps repeated calls from subscribing twice. Handlers are attached
-	/// before Init so the auth result is not missed.
+	/// Each call first lets go of this instance's handlers, as its destroy does, so they are attached
+	/// once, before Init so the auth result is not missed. Once Game Center is signed in, a new
+	/// instance (after a scene reload) loads the leader itself.
 	/// </summary>
 	public void InitGameCenter(){
-		if (!GameCenterManager.IsInitialized) {
-			GameCenterManager.OnAuthFinished += OnAuthFinished;
+		OnDestroy ();
+		GameCenterManager.OnAuthFinished += OnAuthFinished;
 
-			GameCenterManager.OnScoresListLoaded += HandleOnScoresListLoaded;
+		GameCenterManager.OnScoresListLoaded += HandleOnScoresListLoaded;
+		if (!GameCenterManager.IsInitialized) {
 			GameCenterManager.Init ();
+		} else if (GameCenterManager.IsPlayerAuthenticated) {
+			OnAuthFinished (new ISN_Result (true));
 		}
+	}
+
+	void OnDestroy () {
+		GameCenterManager.OnAuthFinished -= OnAuthFinished;
+		GameCenterManager.OnScoresListLoaded -= HandleOnScoresListLoaded;
 	}
 
 	private void OnAuthFinished(ISN_Result res) {

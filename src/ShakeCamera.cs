@@ -11,6 +11,7 @@ public class ShakeCamera : MonoBehaviour {
 	public float shakeAmount = 0.7f;
 	public float decreaseFactor = 1.0f;
 	
+	Vector3 originalPos;
 	
 	void Awake()
 	{
@@ -21,7 +22,7 @@ public class ShakeCamera : MonoBehaviour {
 	}
 	void OnEnable()
 	{
-		
+		originalPos = camTransform.localPosition;
 	}
 	
 	/// <summary>
@@ -40,7 +41,7 @@ public class ShakeCamera : MonoBehaviour {
 			
 			GameObject.Find("VirateController").SendMessage("OnCallVibrate");
 			
-			camTransform.localPosition += Random.insideUnitSphere * shakeAmount;
+			camTransform.localPosition = originalPos + Random.insideUnitSphere * shakeAmount;
 			
 			// With decreaseFactor 1, each call's 2 s lasts 2 s of play time.
 			shake -= Time.deltaTime * decreaseFactor;
@@ -48,6 +49,7 @@ public class ShakeCamera : MonoBehaviour {
 		else
 		{
 			shake = 0f;
+			camTransform.localPosition = originalPos;
 		}
 	}
 	

@@ -168,7 +168,7 @@ public class OldScriptsTests : GameTest
         ControlPlayer p = Player();
         Collider pc = Get<Collider>(p.gameObject), foot = Get<Collider>(Go("Foot", p.gameObject, "checkfoot", typeof(Collider)));
         Collider blade = Get<Collider>(Go("Blade", null, "mele", typeof(Collider), typeof(MeleGetEnemy)));
-        ControlEnemy air = Enemy("air", 10), land = Enemy("land", 20), jumper = Enemy("land", 30), trap = Enemy("trap", 40);
+        ControlEnemy air = Enemy("air", 10), bat = Enemy("air", 100), land = Enemy("land", 20), jumper = Enemy("land", 30), trap = Enemy("trap", 40);
         Collider body = Get<Collider>(Go("Body", land.gameObject, "enemy", typeof(Collider), typeof(ControlPhysicEnemy)));
         GameObject sheet = Go("Graphic", jumper.gameObject, null, typeof(Renderer), typeof(EnemyAnimationTexture));
         Collider pad = Get<Collider>(Go("Pad", jumper.gameObject, null, typeof(Collider), typeof(GetFoot)));
@@ -183,6 +183,7 @@ public class OldScriptsTests : GameTest
         Engine.Frame();
 
         Engine.Touch(blade, Get<Collider>(air.gameObject));
+        for (int i = 0; i < 2; i++) Engine.Touch(Get<Collider>(Go("Spin", null, "rotate", typeof(Collider))), Get<Collider>(bat.gameObject));
         Engine.Touch(body, pc);
         Assert.Equal((-1.5f, "die", 400f), (land.transform.position.z, land.anim.triggers[0], p.hp));
         Engine.Touch(foot, pad);
@@ -198,8 +199,8 @@ public class OldScriptsTests : GameTest
         Assert.True(trap == null && air == null && Array.TrueForAll(items, i => i == null));
         Assert.Equal("11", Text(scores.scoreText));
         Engine.Run(1f);
-        Assert.True(land == null && jumper == null && orb == null);
-        Assert.Equal("61", Text(scores.scoreText));
+        Assert.True(land == null && jumper == null && orb == null && bat == null);
+        Assert.Equal("161", Text(scores.scoreText));
         Assert.Equal(new[] { 1, 1, 1, 1, 1 }, Array.ConvertAll(new[] { "OnAddHeathFI", "OnGetRangerWeapon", "OnCallSkillRotatePlayer", "OnSetItemPoint", "OnActAudioJump" }, Sent));
 
         Engine.Touch(pc, spikes);
@@ -222,7 +223,6 @@ public class OldScriptsTests : GameTest
         cb.explosion.AddComponent<Renderer>();
         cb.explosion.AddComponent<ControlExplosion>();
         AnimationExplosion ae = cb.explosion.AddComponent<AnimationExplosion>();
-        ae.colCount = ae.totalCells = 5;
         cb.bloodE = Go("Blood", boss, null, typeof(ControlBloodBoss));
         cb.skillB = Engine.Prefab("Skill");
         cb.skillB.AddComponent<Collider>();
@@ -322,6 +322,19 @@ public class OldScriptsTests : GameTest
     }
 
     [Fact]
+    public void OldControls_SavedModeOneIsAdvanced()
+    {
+        PlayerPrefs.SetInt("GameMode", 1);
+        Gm();
+        ControlPlayer p = Player();
+        GameObject attack = Go("Attack", gm, null, typeof(GUITexture), typeof(ControlMeleAttack));
+        Engine.Frame();
+        attack.SendMessage("OnTouchBegan");
+        Assert.True(Get<AnimationTexture>(p.transform.Find("Graphic").gameObject).isAdvancedMode);
+        Assert.Equal((1, 0), (Sent("OnSetMeleeAttack"), Sent("OnSetRangerWeaponAfterFire")));
+    }
+
+    [Fact]
     public void OldPlayer_WithoutControlRefusesMeleeAndDiesOnFifthHit()
     {
         Gm();
@@ -380,7 +393,7 @@ public class OldScriptsTests : GameTest
         Engine.Run(1.1f);
         int shaken = Engine.vibrations;
         Engine.Run(0.5f);
-        Assert.Equal(shaken, Engine.vibrations);
+        Assert.Equal((shaken, Vector3.zero), (Engine.vibrations, cam.transform.localPosition));
     }
 
     [Fact]
@@ -444,10 +457,7 @@ public class OldScriptsTests : GameTest
     {
         GameObject[] booms = new GameObject[2];
         for (int i = 0; i < 2; i++)
-        {
             booms[i] = Go("Boom", null, null, typeof(Renderer), typeof(AnimationExplosion), typeof(ControlExplosion));
-            Get<AnimationExplosion>(booms[i]).colCount = Get<AnimationExplosion>(booms[i]).totalCells = 5;
-        }
         Engine.Frame();
         booms[1].SendMessage("OnSetRowNumber", 1);
         Engine.Run(2f);

@@ -346,6 +346,12 @@ public class ServicesTests : GameTest
         Assert.Equal(IosBoard, GameCenterManager.shownLeaderboard);
         GameCenterManager.LoadScore(IosBoard, 1, 1, GK_TimeSpan.ALL_TIME, GK_CollectionType.GLOBAL);
         Assert.Equal(("Player", 12000), (ios.leaderName, ios.leaderScore));
+
+        UnityEngine.Object.Destroy(ios.gameObject);
+        IOSCenterController reloaded = Make("GameCenter").AddComponent<IOSCenterController>();
+        Engine.Frame();
+        reloaded.InitGameCenter();
+        Assert.Equal(("Player", 12000), (reloaded.leaderName, reloaded.leaderScore));
         NoErrors();
     }
 
