@@ -29,7 +29,7 @@ public class ArachnoController : BaseBehaviour
     /// <summary>
     /// The 500 here is replaced in Awake with the saved Health value, which defaults to 500.
     /// </summary>
-    public ObscuredFloat playerHP = (ObscuredFloat)500f;
+    public ObscuredFloat playerHP = 500f;
     private Clock buildingClock;
     private Animator playerAnim;
     private RigidbodyTimeline2D arachnoRigidbody;
@@ -62,22 +62,22 @@ public class ArachnoController : BaseBehaviour
       chargeImageAnimator = chargeImage.GetComponent<Animator>();
       // A gameMode of 0 lets the hit button use ammunition first; any other mode is melee only.
       gameMode = PlayerPrefs.GetInt("GameMode", 0);
-      playerHP = (ObscuredFloat)ObscuredPrefs.GetFloat("Health", 500f);
+      playerHP = ObscuredPrefs.GetFloat("Health", 500f);
       HealthBar = GameObject.FindGameObjectWithTag("HealthBar");
       HPBar = HealthBar.GetComponent<EnergyBar>();
     }
     // Use this for initialization
     void Start()
     {
-        if( (int)gameController.highscore >= 5000){
+        if( gameController.highscore >= 5000){
             // At a highscore of 5000 or more, health gets a 25% bonus, so 500 becomes 625. Setting
             // the max health afterwards makes the bar use the boosted value.
-            playerHP = (ObscuredFloat)( (int)(float)playerHP + 0.25f * (float)playerHP);
+            playerHP = (int)playerHP + 0.25f * playerHP;
         }
         // The timeline rigidbody is used so that jumps follow the Chronos time scale.
         arachnoRigidbody = time.rigidbody2D;
         meleeWeapon.SetActive(false);
-        gameController.SetPlayerMaxHealth((float)playerHP);
+        gameController.SetPlayerMaxHealth(playerHP);
         rangeWeaponValue = gameController.ammoValue;
 
     }
@@ -210,8 +210,8 @@ public class ArachnoController : BaseBehaviour
         playerAnim.SetTrigger("Range");
         audioController.OnPlayerShootAudio();
         // Ammo is kept in an ObscuredInt and copied to the game controller after each shot.
-        rangeWeaponValue = (ObscuredInt)((int)rangeWeaponValue - 1);
-        gameController.SetAmmoValue((int)rangeWeaponValue);
+        rangeWeaponValue = rangeWeaponValue - 1;
+        gameController.SetAmmoValue(rangeWeaponValue);
      
     }
     public void OnShootMultipleDirections()
@@ -220,9 +220,9 @@ public class ArachnoController : BaseBehaviour
         GameObject venom2 = Instantiate(bubbleVenom, bubbleSpawnPoints[1].transform.position, bubbleVenom.transform.rotation) as GameObject;
         GameObject venom3 = Instantiate(bubbleVenom, bubbleSpawnPoints[2].transform.position, bubbleVenom.transform.rotation) as GameObject;
 
-        venom.GetComponent<Rigidbody2D>().AddForce(bubbleSpawnPoints[0].transform.right * (float)bubbleSpeed);
-        venom2.GetComponent<Rigidbody2D>().AddForce(bubbleSpawnPoints[1].transform.right * (float)bubbleSpeed);
-        venom3.GetComponent<Rigidbody2D>().AddForce(bubbleSpawnPoints[2].transform.right * (float)bubbleSpeed);
+        venom.GetComponent<Rigidbody2D>().AddForce(bubbleSpawnPoints[0].transform.right * bubbleSpeed);
+        venom2.GetComponent<Rigidbody2D>().AddForce(bubbleSpawnPoints[1].transform.right * bubbleSpeed);
+        venom3.GetComponent<Rigidbody2D>().AddForce(bubbleSpawnPoints[2].transform.right * bubbleSpeed);
         // Bubbles are destroyed after 3 s even if they hit nothing.
         Destroy(venom, 3.0f);
         Destroy(venom2, 3.0f);
@@ -244,14 +244,14 @@ public class ArachnoController : BaseBehaviour
         if(time.time - lastHoldTime >= 5f){
             playerAnim.SetTrigger("Hit");
             GameObject venom = Instantiate(slash, bubbleSpawnPoints[1].transform.position, slash.transform.rotation) as GameObject;
-            venom.GetComponent<Timeline>().rigidbody2D.AddForce(bubbleSpawnPoints[1].transform.right * (float)(int)slashSpeed, ForceMode2D.Force);
+            venom.GetComponent<Timeline>().rigidbody2D.AddForce(bubbleSpawnPoints[1].transform.right * slashSpeed, ForceMode2D.Force);
             audioController.OnPlayerAttackAudio();
             Destroy(venom.gameObject, 3.0f);
         }else if(time.time - lastHoldTime >= 2f){
           playerAnim.SetTrigger("Range");
             Vector3 spawnPosition = new Vector3(bubbleSpawnPoints[1].transform.position.x, bubbleSpawnPoints[1].transform.position.y + 0.5f, bubbleSpawnPoints[1].transform.position.z);
             GameObject venom = Instantiate(bubbleVenom, spawnPosition, bubbleVenom.transform.rotation) as GameObject;
-            venom.GetComponent<Rigidbody2D>().AddForce(bubbleSpawnPoints[1].transform.right * (float)bubbleSpeed);
+            venom.GetComponent<Rigidbody2D>().AddForce(bubbleSpawnPoints[1].transform.right * bubbleSpeed);
             audioController.OnPlayerShootAudio();
             Destroy(venom.gameObject, 3.0f);
 
@@ -301,16 +301,16 @@ public class ArachnoController : BaseBehaviour
     public void OnPlayerGotHit(float damage)
     {
         // A player whose health is spent is already being replaced, so later hits do nothing.
-        if ((float)playerHP == 0f) return;
+        if (playerHP == 0f) return;
         gameController.OnPlayerHurt();
-        playerHP = (ObscuredFloat)((float)playerHP - damage);
+        playerHP = playerHP - damage;
         // Health is clamped at 0, so the exact zero test below catches any overkill.
-        if ((float)playerHP <= 0f)
+        if (playerHP <= 0f)
         {
-            playerHP = (ObscuredFloat)0f;
+            playerHP = 0f;
         }
-        HPBar.valueCurrent = (int)(float)playerHP;
-        if ((float)playerHP == 0f)
+        HPBar.valueCurrent = (int)playerHP;
+        if (playerHP == 0f)
         {
             gameController.SpawnNewPlayer();
             Destroy(this.gameObject);
@@ -319,8 +319,8 @@ public class ArachnoController : BaseBehaviour
     }
     void SetPlayerHealth(int value)
     {
-        playerHP = (ObscuredFloat)(float)value;
-        HPBar.valueCurrent = (int)(float)playerHP;
+        playerHP = value;
+        HPBar.valueCurrent = (int)playerHP;
     }
     public void SetGravity( float gravity)
     {
@@ -329,8 +329,8 @@ public class ArachnoController : BaseBehaviour
     public void OnGetHealthItem(int value)
     {
         // Healing has no upper cap here.
-        playerHP = (ObscuredFloat)((float)playerHP + value);
-        HPBar.valueCurrent = (int)(float)playerHP;
+        playerHP = playerHP + value;
+        HPBar.valueCurrent = (int)playerHP;
 
 
     }

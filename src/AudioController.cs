@@ -15,8 +15,7 @@ public class AudioController : MonoBehaviour
 	void Start ()
 	{
 	// A saved sfx value of 1, the default, means sound on; any other value mutes.
-	int temp = PlayerPrefs.GetInt("sfx",1);
-		if(temp == 1) isMuted = false;
+		if(PlayerPrefs.GetInt("sfx",1) == 1) isMuted = false;
 		else isMuted = true;
 	}
 	

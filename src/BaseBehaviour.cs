@@ -3,11 +3,6 @@ using Chronos;
 
 public class BaseBehaviour : MonoBehaviour
 {
-
-    public BaseBehaviour()
-    {
-
-    }
     /// <summary>
     /// Looks up the Timeline component on every access.
     /// </summary>

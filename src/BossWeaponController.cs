@@ -115,8 +115,7 @@ public class BossWeaponController : BaseBehaviour
         // damaging.
         if (other.tag == "Arachno" && !gameController.isSpinning)
         {
-            ArachnoController gameCont = other.gameObject.GetComponent<ArachnoController>();
-            gameCont.OnPlayerGotHit(damageWhenHit);
+            other.gameObject.GetComponent<ArachnoController>().OnPlayerGotHit(damageWhenHit);
         }
 
         // A Spin hit detonates at once, bypassing the hit count. exploded prevents a second

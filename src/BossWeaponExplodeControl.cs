@@ -19,8 +19,7 @@ public class BossWeaponExplodeControl : MonoBehaviour
     {
         if(other.tag == "Arachno")
         {
-            ArachnoController gameCont = other.gameObject.GetComponent<ArachnoController>();
-            gameCont.OnPlayerGotHit(damageWhenHit);
+            other.gameObject.GetComponent<ArachnoController>().OnPlayerGotHit(damageWhenHit);
         }
     }
 }

@@ -104,8 +104,7 @@ public class EnemyLandController : BaseBehaviour
         {
             if(tag == "Enemies") tag = "Untagged";
             GameObject player = GameObject.FindGameObjectWithTag("Arachno");
-            ArachnoController gameCont = player.GetComponent<ArachnoController>();
-            gameCont.OnPlayerGotHit(damageWhenHit);
+            player.GetComponent<ArachnoController>().OnPlayerGotHit(damageWhenHit);
         }
 
         if(other.tag == "Destroy")

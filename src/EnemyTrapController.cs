@@ -45,8 +45,7 @@ public class EnemyTrapController : BaseBehaviour
         {
             if (tag == "Trap") tag = "Untagged";
             GameObject player = GameObject.FindGameObjectWithTag("Arachno");
-            ArachnoController gameCont = player.GetComponent<ArachnoController>();
-            gameCont.OnPlayerGotHit(damageWhenHit);
+            player.GetComponent<ArachnoController>().OnPlayerGotHit(damageWhenHit);
         }
 
         if (other.tag == "Destroy")

@@ -1,10 +1,9 @@
 using UnityEngine;
 
 public class FlipTexture : MonoBehaviour {
-	float x; float y; float z;
-	Vector3 v;
+	Vector3 scale;
 	void Start () {
-		v = transform.localScale;
+		scale = transform.localScale;
 	
 	}
 	
@@ -19,8 +18,7 @@ public class FlipTexture : MonoBehaviour {
 	/// Flips the sign of the current x scale and keeps the y and z captured in Start.
 	/// </summary>
 	void OnFlip(){
-		x = transform.localScale.x;
-		v.x = -x;
-		transform.localScale = v;
+		scale.x = -transform.localScale.x;
+		transform.localScale = scale;
 	}
 }

@@ -115,7 +115,7 @@ public class GameController : BaseBehaviour {
 		
 		// Mode 0 always hides the venom button; any other value defers to CheckVenomButton, which
 		// shows it only in mode 1 with ammo left.
-		gamemode  = PlayerPrefs.GetInt("GameMode",(int) 0 );
+		gamemode  = PlayerPrefs.GetInt("GameMode", 0);
 
 		if (gamemode == 0){
 			venomBtn.SetActive(false);
