@@ -5,7 +5,7 @@ public class AnimationTexture : MonoBehaviour
     public int rowNumber  = 0;
     public int colNumber  = 0;
     private int rowOld    = 0;
-    private int itt;
+    private int meleeFrameCount;
     public int colCount   = 8;
     public int rowCount   = 4;
     public int totalCells = 8;
@@ -27,7 +27,7 @@ public class AnimationTexture : MonoBehaviour
     private bool checkMeleeWeapon = false;
     private bool checkTimes = false;
 
-    private bool l;
+    private bool isMeleePlaying;
 
     
     /// <summary>
@@ -61,7 +61,7 @@ public class AnimationTexture : MonoBehaviour
         {
             hasSetTime = false;
             oldTimer = Time.time - 0.25f;
-            l = true;
+            isMeleePlaying = true;
         }
             
         useTimer = Time.time - oldTimer;
@@ -89,7 +89,7 @@ public class AnimationTexture : MonoBehaviour
                 // frame.
                 if (offset.x > 0.8 || offset.x == 0)
                 {
-                    l = false;
+                    isMeleePlaying = false;
                     OnSetFps(8);
                     rowNumber = rowOld;
                 }
@@ -191,9 +191,9 @@ public class AnimationTexture : MonoBehaviour
         GetComponent<Renderer>().material.SetTextureOffset("_MainTex", offset);
         GetComponent<Renderer>().material.SetTextureScale("_MainTex", size);
 
-        if (l)
+        if (isMeleePlaying)
         {
-            itt++;
+            meleeFrameCount++;
         }
 
     }

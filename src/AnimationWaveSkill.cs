@@ -28,7 +28,7 @@ public class AnimationWaveSkill : MonoBehaviour
             if(offset.x > 0.83)
             {
                 callOne = true;
-                transform.root.gameObject.SendMessage("OnDestroySelfss");
+                transform.root.gameObject.SendMessage("OnWaveEnded");
             }
         }
     }

@@ -7,8 +7,8 @@ public class ControlAffactionOther : MonoBehaviour
     public GameObject hurtPlayer;
     public GameObject comboEffect;
     private bool hasHurt;
-    private float opc;
-    private float crurrentTime;
+    private float opacity;
+    private float currentTime;
     private float lastTime;
     private float durationCombo;
     private int combo;
@@ -29,7 +29,7 @@ public class ControlAffactionOther : MonoBehaviour
             OnSetCombo();
         }
 
-        crurrentTime = Time.time;
+        currentTime = Time.time;
 
         // A combo lapses 0.7s after its timer start; each new hit pushes the start 0.6s ahead,
         // giving about 1.3s.
@@ -40,7 +40,7 @@ public class ControlAffactionOther : MonoBehaviour
                 durationCombo = Time.time;
             }
 
-            if(crurrentTime - durationCombo > 0.7f)
+            if(currentTime - durationCombo > 0.7f)
             {
                 durationCombo = 0;
                 combo = 0;
@@ -64,7 +64,7 @@ public class ControlAffactionOther : MonoBehaviour
                 if(lastCombo != combo)
                 {
                     lastCombo = combo;
-                    durationCombo = crurrentTime + 0.6f;
+                    durationCombo = currentTime + 0.6f;
                 }
 
             }
@@ -80,9 +80,9 @@ public class ControlAffactionOther : MonoBehaviour
     {
         if (hasHurt)
         {
-            if (opc < 0.5f)
+            if (opacity < 0.5f)
             {
-                opc += 0.05f;
+                opacity += 0.05f;
             }
             else
             {
@@ -91,11 +91,11 @@ public class ControlAffactionOther : MonoBehaviour
         }
         else
         {
-            if(opc > 0)
-                opc -= 0.005f;
+            if(opacity > 0)
+                opacity -= 0.005f;
         }
 
-        hurtPlayer.GetComponent<GUITexture>().color = new Color(0.5f, 0.5f, 0.5f, opc);
+        hurtPlayer.GetComponent<GUITexture>().color = new Color(0.5f, 0.5f, 0.5f, opacity);
     }
 
     void OnSetCombo()

@@ -25,11 +25,11 @@ public class ControlEnemy : MonoBehaviour {
 	/// <summary>
 	/// Direction sign, either 1 or -1, flipped by OnCallChangeIc.
 	/// </summary>
-	private int ic;
-	private float xpx;
+	private int direction;
+	private float wallX;
 
 	void Start () {
-		ic = 1;
+		direction = 1;
 		speedHasChanged = false;
 	}
 	
@@ -59,10 +59,10 @@ public class ControlEnemy : MonoBehaviour {
 	}
 	
 	void OnCallChangeIc() {
-		if (ic < 0) {
-			ic = 1;
+		if (direction < 0) {
+			direction = 1;
 		} else {
-			ic = -1;
+			direction = -1;
 		}
 	}
 
@@ -71,16 +71,16 @@ public class ControlEnemy : MonoBehaviour {
 			// Enemies that pass x = -8 are removed without score.
 			if (transform.position.x > -8) {
 				if (!onWall) {
-					transform.Translate (ic * speedMove, 0, 0);
+					transform.Translate (direction * speedMove, 0, 0);
 
 				} else {
 					// Resyncing to the real x first means the net effect is a fixed 0.2 step left
-					// per physics step, ignoring ic and speedMove.
-					if (xpx != transform.position.x) {
-						xpx = transform.position.x;
+					// per physics step, ignoring direction and speedMove.
+					if (wallX != transform.position.x) {
+						wallX = transform.position.x;
 					}
-					xpx -= 0.2f;
-					transform.position = new Vector3 (xpx, transform.position.y, transform.position.z);
+					wallX -= 0.2f;
+					transform.position = new Vector3 (wallX, transform.position.y, transform.position.z);
 				}
 			} else {
 				Destroy (gameObject);
@@ -95,7 +95,7 @@ public class ControlEnemy : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Adds combo and score. Random.Range(0, 10) gives 0 to 9, so rp &gt; 2 spawns a point pickup 7
+	/// Adds combo and score. Random.Range(0, 10) gives 0 to 9, so roll &gt; 2 spawns a point pickup 7
 	/// times in 10.
 	/// </summary>
 	public void OnDestroySelf() {
@@ -103,9 +103,9 @@ public class ControlEnemy : MonoBehaviour {
 		GameObject.Find ("GameManagement").SendMessage ("OnSetCombo");
 		GameObject.Find ("GameManagement").SendMessage ("OnAddScores", score);
 		
-		int rp = Random.Range (0, 10);
+		int roll = Random.Range (0, 10);
 		
-		if (rp > 2) {
+		if (roll > 2) {
 			GameObject spawnItem = (GameObject)Instantiate (point, new Vector3 (transform.position.x, transform.position.y, 0), point.transform.rotation);
 			spawnItem.SendMessage ("OnAutoSendPlayer");
 		}
@@ -139,7 +139,7 @@ public class ControlEnemy : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Applies only once. A negative speed moves the enemy left while ic is 1.
+	/// Applies only once. A negative speed moves the enemy left while direction is 1.
 	/// </summary>
 	public void OnSpeedUp() {
 		if (!speedHasChanged) {

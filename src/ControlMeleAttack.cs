@@ -92,9 +92,9 @@ public class ControlMeleAttack : MonoBehaviour
 		{
 		}
 
-		public void SetOnHasRanger (bool hrg)
+		public void SetOnHasRanger (bool hasRangeWeapon)
 		{
-				hasRanger = hrg;
+				hasRanger = hasRangeWeapon;
 		}
 	
 		public void OnSetPlayer ()

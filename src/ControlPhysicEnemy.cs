@@ -9,12 +9,12 @@ public class ControlPhysicEnemy : MonoBehaviour {
 
 	private bool hasStomp;
 
-	private int ir;
-	private int il;
+	private int rightStomp;
+	private int leftStomp;
 
 	void Start () {
-		ir = 1;
-		il = 1;
+		rightStomp = 1;
+		leftStomp = 1;
 	}
 
 	void OnTriggerExit(Collider other) {
@@ -27,11 +27,11 @@ public class ControlPhysicEnemy : MonoBehaviour {
 	/// <summary>
 	/// "right" and "left" set their flags to -1. Nothing shown resets them.
 	/// </summary>
-	public void OnStomp(string g) {
-		if (g == "right") {
-			ir = -1;
-		} else if (g == "left") {
-			il = -1;
+	public void OnStomp(string side) {
+		if (side == "right") {
+			rightStomp = -1;
+		} else if (side == "left") {
+			leftStomp = -1;
 		}
 	}
 
@@ -40,7 +40,7 @@ public class ControlPhysicEnemy : MonoBehaviour {
 		if (other.tag == "checkfoot") {
 			// The product is negative only when exactly one side was stomped (1 × -1). Both sides
 			// give 1 and neither gives 1.
-			if (il * ir < 0) {
+			if (leftStomp * rightStomp < 0) {
 				transform.root.SendMessage("OnDestroyNow");
 			}
 		}

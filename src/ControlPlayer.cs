@@ -52,12 +52,12 @@ public class ControlPlayer : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// tpf true fires three shots, one per gunner, even without control; false fires one faster
-	/// shot only while controlled. Needs three gunners.
+	/// threeShots true fires three shots, one per gunner, even without control; false fires one
+	/// faster shot only while controlled. Needs three gunners.
 	/// </summary>
-	public void OnFirePowerDark(bool tpf){
+	public void OnFirePowerDark(bool threeShots){
 		if(powerDark){
-			if(tpf){
+			if(threeShots){
 				GameObject clone,clone2,clone3;
 				clone=Instantiate(powerDark,gunner[0].transform.position,powerDark.transform.rotation)as GameObject;
 				clone2=Instantiate(powerDark,gunner[1].transform.position,powerDark.transform.rotation)as GameObject;
@@ -109,8 +109,8 @@ public class ControlPlayer : MonoBehaviour {
 		}
 	}
 	
-	public void OnSetGravityPlayer(bool gvt){
-		if(gvt){
+	public void OnSetGravityPlayer(bool gravityOn){
+		if(gravityOn){
 			gameObject.SendMessage("OnSetGravityCurrent",25F);
 		}else{
 			gameObject.SendMessage("OnSetGravityCurrent",0F);
@@ -157,24 +157,24 @@ public class ControlPlayer : MonoBehaviour {
 	}
 	
 	
-	void OnSetActiveMele(bool atv){
+	void OnSetActiveMele(bool active){
 		if(hasController){
-		meleWeapon.SetActive(atv);
+		meleWeapon.SetActive(active);
 		}else{
 		meleWeapon.SetActive(false);
 		}
 	}
 	
-	int testSkill; //skillCasts[0] == POWER DARK , skillCasts[1] == POWER SWORD 
+	int chosenSkill; //skillCasts[0] == POWER DARK , skillCasts[1] == POWER SWORD 
 	/// <summary>
 	/// 1 shows the dark cast; any other value shows the sword cast. Only 1 and 2 fire on release.
 	/// </summary>
 	public void OnSetActiveEffectCast(int c){
 		if(c==1){
-			testSkill=c;
+			chosenSkill=c;
 			skillCasts[0].SetActive(true);
 		}else{
-			testSkill=c;
+			chosenSkill=c;
 			skillCasts[0].SetActive(false);
 			skillCasts[1].SetActive(true);
 		}
@@ -185,19 +185,19 @@ public class ControlPlayer : MonoBehaviour {
 	/// to 0.
 	/// </summary>
 	public void OnSetInactiveEffectCast(){
-		if(testSkill==1){
+		if(chosenSkill==1){
 			OnFirePowerDark(false);
-		}else if(testSkill==2){
+		}else if(chosenSkill==2){
 			OnFirePowerSword();
 		}else{
-			testSkill=0;
+			chosenSkill=0;
 		}
 		foreach(GameObject v in skillCasts){
 			if(v.activeSelf){
 				v.SetActive(false);
 			}
 		}
-		testSkill=0;
+		chosenSkill=0;
 	}
 	
 	public void OnCallRangerWeapon(){

@@ -11,7 +11,7 @@ public class ControlSkillWave : MonoBehaviour
     /// Only this message, sent by AnimationWaveSkill, removes the wave; OnDestroySelf is left empty
     /// so other senders do nothing.
     /// </summary>
-    public void OnDestroySelfss()
+    public void OnWaveEnded()
     {
         Destroy(gameObject);
     }

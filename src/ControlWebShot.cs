@@ -59,8 +59,8 @@ public class ControlWebShot : MonoBehaviour {
 	void OnTouchEndedAnyWhere(){
 	}
 	
-	public void SetOnHasRanger(bool hrg){
-		hasRanger=hrg;
+	public void SetOnHasRanger(bool hasRangeWeapon){
+		hasRanger=hasRangeWeapon;
 	}
 	
 	void OnFindPlayer(){

@@ -13,8 +13,8 @@ public class ControllBoss : MonoBehaviour
     public GameObject bloodE;
     private bool changePos = false;
     private bool hasDied;
-    private bool hasAdd;
-    private int exa;
+    private bool hasSentKill;
+    private int explosionCount;
 
     public Animator anim;
     private float currentTime;
@@ -56,25 +56,25 @@ public class ControllBoss : MonoBehaviour
             if (currentTime - delayExplosion > 0.2f)
             {
                 delayExplosion = currentTime;
-                exa++;
-                if (exa >= 3)
+                explosionCount++;
+                if (explosionCount >= 3)
                 {
                     bloodE.SetActive(true);
-                    exa = 0;
+                    explosionCount = 0;
                     GameObject.Find("GameManagement").SendMessage("INeedAudioGetDmgOfBoss");
                 }
                 OnGetEffectRandom();
             }
 
-            // Removal happens 3s after death; hasAdd keeps the kill reward from being sent twice
-            // in the same frame.
+            // Removal happens 3s after death; hasSentKill keeps the kill reward from being sent
+            // twice in the same frame.
             if (currentTime - lastTime > 3)
             {
                 lastTime = currentTime;
                 Destroy(gameObject);
-                if (!hasAdd)
+                if (!hasSentKill)
                 {
-                    hasAdd = true;
+                    hasSentKill = true;
                     GameObject.Find("GameManagement").SendMessage("OnWhenKillBoss");
                 }
             }

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class GetTapIntro : MonoBehaviour {
 
-	float opc= 0f;
+	float opacity= 0f;
 	bool change = false;
 	void Start () {
 		
@@ -14,13 +14,13 @@ public class GetTapIntro : MonoBehaviour {
 	/// </summary>
 	void OnGUI () {
 		if(!change){	
-		if(opc > 0f)opc -= 0.025f;	
+		if(opacity > 0f)opacity -= 0.025f;	
 		else change = true;
 		}else{
-			if(opc < 0.5f)opc += 0.025f;
+			if(opacity < 0.5f)opacity += 0.025f;
 			else change = false;
 		}
-	    GetComponent<GUITexture>().color = new Color(0.5f,0.5f,0.5f,opc);
+	    GetComponent<GUITexture>().color = new Color(0.5f,0.5f,0.5f,opacity);
 	}
 
     void OnTouchBegan()
