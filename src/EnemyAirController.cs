@@ -15,7 +15,7 @@ public class EnemyAirController : BaseBehaviour
     AudioController audioController;
     GameController gameController;
     ParticleManager particleManager;
-    Vector3 resetPos = new Vector3(0f, 0f, 0f);
+    Vector3 resetPos = Vector3.zero;
 
     Animator anim;
     bool diamondCreated;

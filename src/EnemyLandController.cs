@@ -19,7 +19,7 @@ public class EnemyLandController : BaseBehaviour
     Rigidbody2D rigidBody;
     GameController gameController;
     ParticleManager particleManager;
-    Vector3 resetPos = new Vector3(0f, 0f, 0f);
+    Vector3 resetPos = Vector3.zero;
 
     Animator animator;
     bool isPaused;

@@ -11,7 +11,7 @@ public class EnemyTrapController : BaseBehaviour
     GameObject gameManager, graphic;
     GameController gameController;
     AudioController audioController;
-    Vector3 resetPos = new Vector3(0f, 0f, 0f);
+    Vector3 resetPos = Vector3.zero;
 
     Animator anim;
 
