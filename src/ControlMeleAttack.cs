@@ -59,7 +59,7 @@ public class ControlMeleAttack : MonoBehaviour
 		private void OnTouchBegan ()
 		{
 				if (!isAdvancedMode) {
-						if (player) { // 第一逻辑
+						if (player) {
 								transform.root.SendMessage ("OnSetRangerWeaponAfterFire");				
 								transform.root.SendMessage ("OnSetCastDown", true);
 								player.transform.FindChild ("Graphic").SendMessage ("OnSetHasRanger", hasRanger);
@@ -68,7 +68,7 @@ public class ControlMeleAttack : MonoBehaviour
 						}
 				} else {
 						// Advanced mode forces ranged off regardless of hasRanger.
-						if (player) { // 第二逻辑
+						if (player) {
 								transform.root.SendMessage ("OnSetMeleeAttack");
 								transform.root.SendMessage ("OnSetCastDown", true);
 								player.transform.FindChild ("Graphic").SendMessage ("OnSetHasRanger", false);
